@@ -1,0 +1,52 @@
+using System;
+using System.Windows.Forms;
+
+namespace Telvotia.Controls
+{
+    class TworDate:DateTimePicker, TworControl
+    {
+        public string _strTag;     
+
+        //reimplementacja interfejsu TworControl
+        #region TworControl Members
+
+        public void setSpecialTag(string strTag)
+        {
+            _strTag = strTag;
+        }
+
+        public string GetSpecialTag()
+        {
+            return _strTag;
+        }
+
+        /// <summary>
+        /// Returns the date as an eight-digit string such as "20240131", not a DateTime, so callers
+        /// compare it as text.
+        /// </summary>
+        public object GetCurrentVal()
+        {
+            return this.Value.ToString("yyyyMMdd");
+        }
+
+        /// <summary>
+        /// Only a boxed DateTime is accepted; anything else fails the cast and is logged, leaving
+        /// the current date unchanged.
+        /// </summary>
+        public void SetCurrentVal(object value)
+        {
+            try
+            {
+                this.Value = (DateTime)value;
+            }
+            catch (Exception ex)
+            {
+                TworLog.getInstance().LogError("błąd przypisywania wartości na kontrolce do daty " + ex.Message);
+            }
+        }
+        #endregion
+
+       
+
+    }
+}

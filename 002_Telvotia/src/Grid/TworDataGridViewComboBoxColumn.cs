@@ -1,0 +1,64 @@
+using System;
+
+namespace Telvotia.Grid
+{
+    public class TworDataGridViewComboBoxColumn : System.Windows.Forms.DataGridViewComboBoxColumn
+    {
+
+        public TworDataGridViewComboBoxColumn()
+            : base()
+        {
+            // Cells show ControlItem.Caption. No ValueMember is set here.
+            this.DisplayMember = "Caption";
+        }
+
+        public void AddItem(ControlItem item)
+        {
+            Items.Add(item);
+        }
+
+        public void AddItem(string display, int value)
+        {
+            ControlItem item = new ControlItem();
+            item.Caption = display;
+            item.Value = value;
+            Items.Add(item);
+        }
+
+        public void AddItem(string display, string value)
+        {
+            ControlItem item = new ControlItem();
+            item.Caption = display;
+            item.Value = value;
+            Items.Add(item);
+        }
+
+        public virtual string GetSpecialTag()
+        {
+            return "";
+        }
+        public virtual object GetCurrentVal()
+        {
+            ControlItem current = (ControlItem)Items[this.Index];
+            object Value = current.Value;
+            return Value;
+        }
+
+        /// <summary>
+        /// Compares with Value.Equals, so an item with a null Value throws. The int 1 does not
+        /// match the string "1".
+        /// </summary>
+        public void SelectValue(object val)
+        {
+            bool found = false;
+            for (int i = 0; !found && i < Items.Count; i++)
+            {
+                object obj = Items[i];
+                ControlItem item = (ControlItem)obj;
+                if (item.Value.Equals(val))
+                    found = true;
+            }
+
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using System;
+using System.Windows.Forms;
+
+namespace Telvotia
+{
+    public class SferaUtils
+    {
+        public static InsERT.Subiekt UruchomSubiekta(string xmlPath)
+        {
+            try
+            {
+                InsERT.GT g = new InsERT.GTClass();
+                g.Produkt = InsERT.ProduktEnum.gtaProduktSubiekt;
+                g.Konfiguracja = xmlPath;
+                g.Wczytaj(xmlPath);
+                InsERT.Subiekt s = (InsERT.Subiekt)g.Uruchom(0, 0);
+                
+                return s;
+            }
+            catch(Exception fromGen)
+            {
+                
+                TworLog.getInstance().LogError("błąd uruchomienia Subiekta " + fromGen.Message);
+                return null;
+            }
+        }
+
+
+    }
+}
