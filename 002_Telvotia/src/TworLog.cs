@@ -87,7 +87,7 @@ namespace Telvotia
                     return true;
                 }
                 string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
-                strDir = strDir.Replace("file:\\","");
+                strDir = strDir.Replace("file:\\","").Replace("file:", "");
                 m_writer = new StreamWriter(strDir + "\\" + strFileName);
                 return true;
             }

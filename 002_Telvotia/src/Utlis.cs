@@ -34,10 +34,10 @@ namespace Telvotia
 
         public static void SimpleWriteToLog(string str, string fileName)
         {
-            // CodeBase is a URI, so after GetDirectoryName the "file:\" prefix is stripped to
-            // leave a plain folder path.
+            // CodeBase is a URI, so after GetDirectoryName the "file:\" prefix (Windows) or the
+            // "file:" prefix (Mono) is stripped to leave a plain folder path.
             string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
-            strPath = strPath.Replace(@"file:\", "");
+            strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             strPath += @"\";
             strPath += fileName;
             // Overwrites any existing file of that name rather than appending.
@@ -49,7 +49,7 @@ namespace Telvotia
         public static string getCurrentDir()
         {
             string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
-            strPath = strPath.Replace(@"file:\", "");
+            strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             return strPath;
         }
 
@@ -60,7 +60,7 @@ namespace Telvotia
         public static StreamWriter StartLog(string fileName)
         {
             string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
-            strPath = strPath.Replace(@"file:\", "");
+            strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             strPath += @"\";
             strPath += fileName;
             StreamWriter w = new StreamWriter(strPath);

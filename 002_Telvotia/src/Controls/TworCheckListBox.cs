@@ -60,8 +60,20 @@ namespace Telvotia.Controls
             return strVal;
         }
 
+        /// <summary>
+        /// Restores what GetCurrentVal saved: an item is checked when the text of its Value is in
+        /// the comma-separated list, for example "3,7".
+        /// </summary>
         public void SetCurrentVal(object val)
         {
+            if (val == null)
+                return;
+            List<string> wartosci = new List<string>(val.ToString().Split(','));
+            for (int i = 0; i < Items.Count; i++)
+            {
+                ControlItem item = (ControlItem)Items[i];
+                SetItemChecked(i, wartosci.Contains(item.Value.ToString()));
+            }
         }
 
         /// <summary>

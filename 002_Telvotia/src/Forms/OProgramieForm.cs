@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+
+namespace Telvotia.Forms
+{
+    /// <summary>
+    /// okno informacji o programie, tytuł i wersję ustawia Utlis.ShowCredits
+    /// </summary>
+    public partial class OProgramieForm : Form
+    {
+        public OProgramieForm()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,115 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Telvotia;
+using Telvotia.Controls;
+using Telvotia.Forms;
+using Xunit;
+
+namespace Tests
+{
+    public class KontrolkiTests
+    {
+        [Fact]
+        public void FillWithStr_DzieliPary_AOstatniaWartoscKonczyListe()
+        {
+            TworListComboBox cb = new TworListComboBox();
+            cb.FillWithStr("Jeden#1#Dwa#2");
+            Assert.Equal(new[] { "Jeden", "Dwa" }, cb.Items.Cast<ControlItem>().Select(i => i.Caption));
+            Assert.Equal(new object[] { "1", "2" }, cb.Items.Cast<ControlItem>().Select(i => i.Value));
+        }
+
+        [Fact]
+        public void SignCombobox_Fill_DajeZnaki()
+        {
+            TworSignCombobox cb = new TworSignCombobox();
+            cb.Fill();
+            Assert.Equal(new object[] { "%", "<=", "<", ">", "=", ">=", ">= <=" }, cb.Items.Cast<ControlItem>().Select(i => i.Value));
+        }
+
+        [Fact]
+        public void Combobox_SelectValue_ZnajdujeLubWybieraPierwszy()
+        {
+            TworCombobox cb = new TworCombobox();
+            cb.AddItem("a", 1);
+            cb.AddItem("b", 2);
+            cb.SetCurrentVal(2);
+            Assert.Equal(2, cb.GetCurrentVal());
+            cb.SelectValue("2");
+            Assert.Equal(0, cb.SelectedIndex);
+        }
+
+        [Fact]
+        public void CheckListBox_WartoscZapisanaIPrzywroconaNaNowejLiscie()
+        {
+            TworCheckListBox lb = NowaLista();
+            lb.SetItemChecked(1, true);
+            lb.SetItemChecked(3, true);
+            object val = lb.GetCurrentVal();
+            Assert.Equal("3,7", val);
+
+            TworCheckListBox nowa = NowaLista();
+            nowa.SetItemChecked(0, true);
+            nowa.SetCurrentVal(val);
+            Assert.Equal(new[] { 1, 3 }, nowa.CheckedIndices.Cast<int>());
+        }
+
+        private static TworCheckListBox NowaLista()
+        {
+            TworCheckListBox lb = new TworCheckListBox();
+            lb.AddItem("a", 2);
+            lb.AddItem("b", 3);
+            lb.AddItem("c", "37");
+            lb.AddItem("d", 7);
+            return lb;
+        }
+
+        [Fact]
+        public void DateTimePicker_WartoscJakoTekst()
+        {
+            TworDateTimePicker dp = new TworDateTimePicker();
+            dp.SetCurrentVal(new DateTime(2024, 1, 31));
+            Assert.Equal("20240131", dp.GetCurrentVal());
+        }
+
+        [Fact]
+        public void TextBox_Wartosc()
+        {
+            TworTextBox tb = new TworTextBox();
+            tb.SetCurrentVal(12);
+            Assert.Equal("12", tb.GetCurrentVal());
+        }
+
+        [Fact]
+        public void ShowCredits_PokazujeNazweIWersje()
+        {
+            TworApplication.getInstance().SetName("TestCredits");
+            TworApplication.getInstance().SetVersion("1.23");
+            string strTytul = null, strWersja = null;
+            using (Pomocnik.ZamknijGdyOtwarte(f => f is OProgramieForm, f => { strTytul = f.Text; strWersja = ((OProgramieForm)f).lblWersja.Text; }))
+                Utlis.ShowCredits();
+            Assert.Equal("TestCredits - informacje", strTytul);
+            Assert.Equal("1.23", strWersja);
+        }
+
+        [Fact]
+        public void TworLog_PoziomyIPlikObokBiblioteki()
+        {
+            string strPlik = Path.Combine(Path.GetDirectoryName(new Uri(typeof(TworLog).Assembly.CodeBase).LocalPath), "TelvotiaLog.txt");
+            TworLog log = TworLog.getInstance();
+            log.CloseLog();
+            File.Delete(strPlik);
+            log.SetLogLevel(TworLog.LOG_ERROR);
+            log.LogInfo("info-ukryte");
+            log.SetLogLevel(TworLog.LOG_INFO);
+            log.LogInfo("info-widoczne");
+            log.CloseLog();
+            log.SetLogLevel(TworLog.LOG_ERROR);
+            string strTekst = File.ReadAllText(strPlik);
+            Assert.DoesNotContain("info-ukryte", strTekst);
+            Assert.Contains("info-widoczne", strTekst);
+        }
+    }
+}
