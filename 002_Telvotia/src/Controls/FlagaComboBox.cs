@@ -2,7 +2,7 @@ namespace Telvotia.Controls
 {
     public class FlagaComboBox : TworDBComboBox
     {
-        private FlagaComboBox()
+        public FlagaComboBox()
         {
             _nRodzajFlagi = 0;
         }
