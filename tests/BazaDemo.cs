@@ -6,8 +6,9 @@ using Xunit;
 
 namespace Tests
 {
-    // Starts the SQL Server stand-in on a free loopback port, on a fresh copy of the demo database
-    // and on a database with no company row, and stops it after the tests.
+    // Starts the SQL Server stand-in on a free loopback port, on fresh copies of the demo database
+    // (Demo, and Blokada for the form's tests) and on a database with no company row, and stops
+    // it after the tests.
     public class BazaDemo : IDisposable
     {
         public const string Haslo = "Test.Haslo1";
@@ -19,6 +20,7 @@ namespace Tests
             string strKatalog = Path.GetDirectoryName(new Uri(typeof(BazaDemo).Assembly.CodeBase).LocalPath);
             Serwer = new SerwerTds(0, _strFolder, "sa", Haslo);
             Serwer.UtworzBaze("Demo", Path.Combine(strKatalog, "demo.sql"));
+            Serwer.UtworzBaze("Blokada", Path.Combine(strKatalog, "demo.sql"));
             string strPusta = Path.Combine(_strFolder, "pusta.sql");
             File.WriteAllText(strPusta, "CREATE TABLE adr__Ewid (adr_TypAdresu int, adr_NIP varchar(20));");
             Serwer.UtworzBaze("Pusta", strPusta);

@@ -88,7 +88,7 @@ namespace Tests
             TworApplication.getInstance().SetName("TestCredits");
             TworApplication.getInstance().SetVersion("1.23");
             string strTytul = null, strWersja = null;
-            using (Pomocnik.ZamknijGdyOtwarte(f => f is OProgramieForm, f => { strTytul = f.Text; strWersja = ((OProgramieForm)f).lblWersja.Text; }))
+            using (Pomocnik.ZamknijGdyOtwarte(f => f is OProgramieForm, f => { strTytul = f.Text; strWersja = ((OProgramieForm)f).lblWersja.Text; f.Close(); }))
                 Utlis.ShowCredits();
             Assert.Equal("TestCredits - informacje", strTytul);
             Assert.Equal("1.23", strWersja);

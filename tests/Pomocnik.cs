@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -7,8 +8,8 @@ using Xunit;
 
 namespace Tests
 {
-    // Helpers for the tests: a modal form or message box is handed to an action and closed by a
-    // timer that runs inside its modal loop, so no test waits on a window.
+    // Helpers for the tests: a timer that runs inside the modal loop hands the open form or message
+    // box to an action, which closes it, so no test waits on a window.
     public static class Pomocnik
     {
         public static Timer ZamknijGdyOtwarte(Func<Form, bool> czyTo, Action<Form> akcja)
@@ -22,10 +23,16 @@ namespace Tests
                     return;
                 t.Stop();
                 akcja(f);
-                f.Close();
             };
             t.Start();
             return t;
+        }
+
+        // The text of a message box (Mono keeps it in a field), or the form's title.
+        public static string Tekst(Form f)
+        {
+            FieldInfo pole = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+            return pole != null ? (string)pole.GetValue(f) : f.Text;
         }
     }
 }
