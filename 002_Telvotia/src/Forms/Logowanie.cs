@@ -42,7 +42,6 @@ namespace Telvotia.Forms
 
         public Logowanie(string strTytul, TworForm form, String[] args)
         {
-            this.Text = strTytul;
             if (form != null)
             {
                 _strTytulOkna = form.Text;
@@ -62,6 +61,7 @@ namespace Telvotia.Forms
 
             _form = form;
             InitializeComponent();
+            this.Text = strTytul;
         }
 
         #endregion
