@@ -7,7 +7,7 @@ INSERT INTO pd_Uzytkownik VALUES (2, 'Kasia', 'Nowak', 'Katarzyna');
 
 CREATE TABLE adr__Ewid (adr_Id int PRIMARY KEY, adr_IdObiektu int, adr_TypAdresu int, adr_Nazwa varchar(50), adr_Miejscowosc varchar(40), adr_NIP varchar(20));
 INSERT INTO adr__Ewid VALUES (1, 1, 8, 'Hurtownia Żuraw Sp. z o.o.', 'Łódź', '842-107-35-61');
-INSERT INTO adr__Ewid VALUES (2, 1, 1, 'Sklep Pod Lipą', 'Kraków', '');
+INSERT INTO adr__Ewid VALUES (2, 1, 1, 'Sklep Pod Lipą', 'Kraków', '526-314-78-90');
 
 CREATE TABLE sl_CechaKh (ckh_Id int PRIMARY KEY, ckh_Nazwa varchar(50));
 INSERT INTO sl_CechaKh VALUES (1, 'Stały klient');
