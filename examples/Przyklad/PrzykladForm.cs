@@ -29,7 +29,7 @@ namespace Przyklad
             cbMagazyn.Width = 180;
             btnOdswiez.Location = new Point(370, 10);
             btnOdswiez.Text = "Odśwież";
-            btnOdswiez.Click += delegate { gridDokumenty.RefreshGrid(_sqlConn); };
+            btnOdswiez.Click += delegate { Odswiez(); };
             lbTypy.Location = new Point(12, 45);
             lbTypy.Size = new Size(150, 60);
             gridDokumenty.Location = new Point(12, 115);
@@ -52,9 +52,14 @@ namespace Przyklad
             lbTypy.AddItem("WZ", 11);
             lbTypy.AddItem("FS", 2);
             LoadData();
+            Odswiez();
+            LateLoadData();
+        }
+
+        private void Odswiez()
+        {
             gridDokumenty.RefreshGrid(_sqlConn);
             gridDokumenty.SetCurrencyColumn("dok_WartBrutto");
-            LateLoadData();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
