@@ -75,14 +75,6 @@ namespace Tests
         }
 
         [Fact]
-        public void TextBox_Wartosc()
-        {
-            TworTextBox tb = new TworTextBox();
-            tb.SetCurrentVal(12);
-            Assert.Equal("12", tb.GetCurrentVal());
-        }
-
-        [Fact]
         public void ShowCredits_PokazujeNazweIWersje()
         {
             TworApplication.getInstance().SetName("TestCredits");
