@@ -120,9 +120,18 @@ namespace Tests
                     Assert.Equal("2", p.lbTypy.GetCurrentVal());
                     Assert.Equal(137, p.gridDokumenty.Columns["dok_NrPelny"].Width);
                     Assert.Equal(1, p.gridDokumenty.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                    p.cbMagazyn.SelectedIndex = -1;
+                    p.gridDokumenty.Columns["dok_NrPelny"].Width = 99;
                     p.Close();
                 }))
                     drugie.ShowDialog();
+
+                PrzykladForm trzecie = new PrzykladForm();
+                trzecie.SetConnection(con);
+                int nSzerokosc = 0;
+                using (Pomocnik.ZamknijGdyOtwarte(f => f is PrzykladForm, f => { nSzerokosc = ((PrzykladForm)f).gridDokumenty.Columns["dok_NrPelny"].Width; f.Close(); }))
+                    trzecie.ShowDialog();
+                Assert.Equal(99, nSzerokosc);
             }
         }
 

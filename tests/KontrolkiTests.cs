@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Telvotia;
 using Telvotia.Controls;
 using Telvotia.Forms;
+using Telvotia.Grid;
 using Xunit;
 
 namespace Tests
@@ -27,6 +28,7 @@ namespace Tests
             TworSignCombobox cb = new TworSignCombobox();
             cb.Fill();
             Assert.Equal(new object[] { "%", "<=", "<", ">", "=", ">=", ">= <=" }, cb.Items.Cast<ControlItem>().Select(i => i.Value));
+            Assert.Null(cb.GetCurrentVal());
         }
 
         [Fact]
@@ -67,11 +69,40 @@ namespace Tests
         }
 
         [Fact]
-        public void DateTimePicker_WartoscJakoTekst()
+        public void Daty_WartoscJakoTekstPrzywracanaPrzezSetCurrentVal()
         {
-            TworDateTimePicker dp = new TworDateTimePicker();
-            dp.SetCurrentVal(new DateTime(2024, 1, 31));
-            Assert.Equal("20240131", dp.GetCurrentVal());
+            TworControl[] daty = { new TworDateTimePicker(), (TworControl)Activator.CreateInstance(typeof(TworControl).Assembly.GetType("Telvotia.Controls.TworDate")) };
+            foreach (TworControl d in daty)
+            {
+                d.SetCurrentVal(new DateTime(2024, 1, 31));
+                object val = d.GetCurrentVal();
+                Assert.Equal("20240131", val);
+                d.SetCurrentVal(null);
+                d.SetCurrentVal(new DateTime(2020, 5, 5));
+                d.SetCurrentVal(val);
+                Assert.Equal(new DateTime(2024, 1, 31), ((DateTimePicker)d).Value);
+            }
+        }
+
+        [Fact]
+        public void KolumnaCombo_WartoscBiezacegoWiersza()
+        {
+            using (Form f = new Form())
+            {
+                DataGridView grid = new DataGridView();
+                f.Controls.Add(grid);
+                grid.Columns.Add("opis", "Opis");
+                TworDataGridViewComboBoxColumn kol = new TworDataGridViewComboBoxColumn();
+                grid.Columns.Add(kol);
+                kol.AddItem("a", 1);
+                kol.AddItem("b", 2);
+                kol.AddItem("c", 3);
+                grid.Rows.Add(2);
+                f.Show();
+                grid.CurrentCell = grid.Rows[1].Cells[1];
+                kol.SelectValue(3);
+                Assert.Equal(3, kol.GetCurrentVal());
+            }
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Microsoft.Win32;
 using Telvotia;
 using Telvotia.Controls;
 using Telvotia.DBUtils;
@@ -154,6 +155,23 @@ namespace Tests
                 Assert.Equal("WZ 1/2026", dt.Rows.Cast<DataRow>().Single()["dok_NrPelny"]);
                 grid.SetCurrencyColumn("dok_WartBrutto");
                 Assert.Equal("n2", grid.Columns["dok_WartBrutto"].DefaultCellStyle.Format);
+
+                TworTextBox numer = new TworTextBox();
+                numer.Text = "FS";
+                grid.AddToControlsHashtable(numer, "#NUMER#");
+                grid.SetQuery("select dok_NrPelny from dok__Dokument where dok_PlatnikId = #PLATNIK# and dok_NrPelny like concat(#NUMER#, '%')");
+                grid.RefreshGrid(con);
+                Assert.Equal("FS 1/2026", ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Single()["dok_NrPelny"]);
+                numer.Text = "FS'";
+                grid.RefreshGrid(con);
+                Assert.Empty(((DataTable)grid.DataSource).Rows);
+
+                Registry.CurrentUser.DeleteSubKeyTree("Software\\Telvotia\\TestGrid", false);
+                grid.setKeyName("Telvotia\\TestGrid");
+                grid.Columns["dok_NrPelny"].Width = 123;
+                grid.SaveColumnsWidth();
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey("Software\\Telvotia\\TestGrid"))
+                    Assert.Equal(123, k.GetValue("dok_NrPelny"));
             }
         }
 

@@ -62,7 +62,7 @@ select @LiczbaDokKred = isnull(count(*), 0),
 @LiczbaDniSp = isnull(max(dbo.fnDniSpoznienia(nzf_TerminPlatnosci, @dok_DataWyst)), 0)   
 from nz__Finanse   
 where nzf_IdObiektu = @kh_Id and nzf_TypObiektu = 1 and nzf_Typ = 39   
-and nzf_WartoscWaluta<>0 and nzf_IdDokumentAuto != @dok_Id   
+and nzf_WartoscWaluta<>0 and (nzf_IdDokumentAuto is null or nzf_IdDokumentAuto != @dok_Id)   
 declare @wartosc_zobowiazan money   
 select @wartosc_zobowiazan = isnull(sum(nzf_WartoscWaluta), 0)   
 from nz__Finanse   

@@ -33,9 +33,9 @@ namespace BlokadaWZ
         /// </summary>
         public void Wykonaj(IZestawienieComDane pZestawienieComDane)
         {
+            SqlConnection con = null;
                 try
             {
-            SqlConnection con = null;
             object Ado = null;
             con = Telvotia.DBUtils.Sql.PrepareConnection(pZestawienieComDane, true, ProduktEnum.gtaProduktSubiekt, ref Ado);
 
@@ -60,6 +60,7 @@ namespace BlokadaWZ
                 // writes to the database straight away.
                 frm.SetConnection(con);
                 frm.ShowDialog();
+                frm.Dispose();
             }
         }
         catch (Exception e)
@@ -67,6 +68,12 @@ namespace BlokadaWZ
             // Any failure, including one from the form's database calls, ends up here as a
             // message.
             MessageBox.Show("Wystąpił błąd: " + e.Message);
+        }
+        finally
+        {
+            // połączenie zbudowane dla tego uruchomienia jest zamykane przy każdym wyjściu
+            if (con != null)
+                con.Close();
         }
     }
 }

@@ -89,6 +89,8 @@ namespace Telvotia
                 string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
                 strDir = strDir.Replace("file:\\","").Replace("file:", "");
                 m_writer = new StreamWriter(strDir + "\\" + strFileName);
+                // każdy wpis trafia od razu do pliku, więc nie ginie, gdy proces kończy się bez CloseLog
+                m_writer.AutoFlush = true;
                 return true;
             }
             catch (Exception)

@@ -40,7 +40,7 @@ namespace Przyklad
             AddToControlsHashtable(cbMagazyn, "cbMagazyn");
             AddToControlsHashtable(lbTypy, "lbTypy");
             AddToGridsHashtable(gridDokumenty, "gridDokumenty");
-            gridDokumenty.SetQuery("select dok_NrPelny, dok_DataWyst, dok_WartBrutto from dok__Dokument where dok_NrPelny like '#NUMER#%' order by dok_Id");
+            gridDokumenty.SetQuery("select dok_NrPelny, dok_DataWyst, dok_WartBrutto from dok__Dokument where dok_NrPelny like concat(#NUMER#, '%') order by dok_Id");
             gridDokumenty.AddToControlsHashtable(txtNumer, "#NUMER#");
             Load += new EventHandler(PrzykladForm_Load);
         }

@@ -3,7 +3,7 @@
 // It serves only what this code sends: PRELOGIN without encryption, LOGIN7 with one SQL login
 // (integrated security is not served), SQL batches, RPC of sp_executesql with parameters and of a
 // stored procedure by name, result sets typed from the declared column types (or from the values,
-// where no type is declared), row counts, and errors as ERROR tokens.
+// where no type is declared), row counts, and errors as ERROR tokens; SQL Server's CONCAT is added.
 // CREATE and ALTER of PROCEDURE and TRIGGER, and their DROP, are kept with their text in
 // sys_Obiekty, which the view sysobjects shows beside the tables; the stored T-SQL bodies are not
 // executed, as running them would outgrow all their callers. spIdentyfikator, the host database's
@@ -37,6 +37,7 @@ namespace SerwerSql
             _strLogin = strLogin;
             _strHaslo = strHaslo;
             Directory.CreateDirectory(strFolder);
+            SqliteFunction.RegisterFunction(typeof(Concat));
         }
 
         public int Port
@@ -106,6 +107,16 @@ namespace SerwerSql
         {
             public readonly int Numer;
             public BladSql(int iNumer, string strTekst) : base(strTekst) { Numer = iNumer; }
+        }
+
+        // SQL Server's CONCAT, which SQLite 3.40 lacks: its arguments joined as text, NULL as empty.
+        [SqliteFunction(Name = "concat", Arguments = -1, FuncType = FunctionType.Scalar)]
+        private class Concat : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                return string.Concat(args.Select(a => a is DBNull ? "" : Convert.ToString(a, System.Globalization.CultureInfo.InvariantCulture)));
+            }
         }
 
         private class Parametr

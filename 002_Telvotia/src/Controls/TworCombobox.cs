@@ -42,7 +42,7 @@ namespace Telvotia.Controls
 
         public virtual object GetCurrentVal()
         {
-            if (Items.Count > 0)
+            if (SelectedItem != null)
             {
                 ControlItem item = (ControlItem)SelectedItem;
                 return item.Value;

@@ -30,14 +30,14 @@ namespace Telvotia.Controls
         }
 
         /// <summary>
-        /// Only a boxed DateTime is accepted; anything else fails the cast and is logged, leaving
-        /// the current date unchanged.
+        /// Accepts a boxed DateTime or the eight-digit text that GetCurrentVal returns; anything
+        /// else is logged, leaving the current date unchanged.
         /// </summary>
         public void SetCurrentVal(object value)
         {
             try
             {
-                this.Value = (DateTime)value;
+                this.Value = (value is string ? DateTime.ParseExact((string)value, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) : (DateTime)value);
             }
             catch (Exception ex)
             {

@@ -29,17 +29,18 @@ namespace Telvotia.Controls
         }
 
         /// <summary>
-        /// A non-DateTime value is logged and ignored; the control keeps its previous date.
+        /// Accepts a DateTime or the text that GetCurrentVal returns; anything else is logged and
+        /// ignored, and the control keeps its previous date.
         /// </summary>
         public void SetCurrentVal(object value)
         {
             try
             {
-                this.Value = (DateTime)value;
+                this.Value = (value is string ? DateTime.ParseExact((string)value, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture) : (DateTime)value);
             }
             catch(Exception ex)
             {
-                Telvotia.TworLog.getInstance().LogError("Error in SetCurrentVal for DateTimePicker " + value.ToString() + ex.Message);
+                Telvotia.TworLog.getInstance().LogError("Error in SetCurrentVal for DateTimePicker " + value + ex.Message);
             }
         }
 

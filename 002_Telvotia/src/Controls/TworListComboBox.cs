@@ -21,7 +21,7 @@ namespace Telvotia.Controls
             {
                 strDisplay = strLista.Substring(0, strLista.IndexOf("#"));
                 strLista = strLista.Substring(strLista.IndexOf("#") + 1);
-                if (strLista.IndexOf("#") > 0)
+                if (strLista.IndexOf("#") > -1)
                 {
                     strValue = strLista.Substring(0, strLista.IndexOf("#"));
                 }

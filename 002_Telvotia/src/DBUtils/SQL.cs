@@ -193,9 +193,11 @@ namespace Telvotia.DBUtils
                 objGT = gt.Uruchom(0, 0);
 
                 // Any failure from here on, including opening this connection after Sfera has
-                // started, ends in the catch and returns null.
+                // started, ends in the catch and returns null. The connection only checks the
+                // rebuilt string and is closed again.
                 SqlConnection cnnFinal = new SqlConnection(strConnSfera);
                 cnnFinal.Open();
+                cnnFinal.Close();
 
                 return objGT;
             }

@@ -140,8 +140,11 @@ namespace Telvotia.Forms
                     else
                         this.Show();
                 }
-                this.DialogResult = DialogResult.OK;
-                this.Close();
+                else
+                {
+                    this.DialogResult = DialogResult.OK;
+                    this.Close();
+                }
                     
             }
             else
@@ -154,12 +157,13 @@ namespace Telvotia.Forms
 
         private void Logowanie_Load(object sender, EventArgs e)
         {
-            Microsoft.Win32.RegistryKey currentKey = Microsoft.Win32.Registry.CurrentUser
+            Microsoft.Win32.RegistryKey softwareKey = Microsoft.Win32.Registry.CurrentUser
             .OpenSubKey(@"Software", Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree);
 
             // CreateSubKey makes sure the per-application key exists. SaveSettings opens it with
             // OpenSubKey, which returns null for a missing key, so this load must have run first.
-            currentKey = currentKey.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName());
+            Microsoft.Win32.RegistryKey currentKey = softwareKey.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName());
+            softwareKey.Close();
 
             String strSerwer = (String)currentKey.GetValue("Serwer", "");
             String strBaza = (String)currentKey.GetValue("Baza", "");
@@ -169,6 +173,7 @@ namespace Telvotia.Forms
             int iAuthType = (int)currentKey.GetValue("Autentykacja", 0);
             String strUser = (String)currentKey.GetValue("Uzytkownik", "");
             String strPass = OdczytajHaslo((String)currentKey.GetValue("Haslo", ""));
+            currentKey.Close();
 
             if (_type == LOG_AUTOMATICALLY || _type == SHOW_FILLED_DIALOG)
             {
@@ -217,16 +222,18 @@ namespace Telvotia.Forms
 
         private void SaveSettings()
         {
-            Microsoft.Win32.RegistryKey currentKey = Microsoft.Win32.Registry.CurrentUser
+            Microsoft.Win32.RegistryKey softwareKey = Microsoft.Win32.Registry.CurrentUser
             .OpenSubKey(@"Software", Microsoft.Win32.RegistryKeyPermissionCheck.ReadWriteSubTree);
 
-            currentKey = currentKey.OpenSubKey("Telvotia\\" + TworApplication.getInstance().GetName(), true);
+            Microsoft.Win32.RegistryKey currentKey = softwareKey.OpenSubKey("Telvotia\\" + TworApplication.getInstance().GetName(), true);
+            softwareKey.Close();
             currentKey.SetValue("Serwer", this.txtSerwer.Text);
             currentKey.SetValue("Baza", this.txtBaza.Text);
 
             currentKey.SetValue("Autentykacja", (this.chAutentykacjaWindows.Checked ? 1 : 0));
             currentKey.SetValue("Uzytkownik", this.txtUzytkownik.Text);
             currentKey.SetValue("Haslo", ZapiszHaslo(this.txtHaslo.Text));
+            currentKey.Close();
 
         }
 

@@ -142,8 +142,9 @@ namespace Telvotia.Forms
         /// <param name="e"></param>
         protected override void OnLoad(EventArgs e)
         {
-            RegistryKey o1 = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
-            o1 = o1.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName() +"\\" + _strFormName);// Creating A SubKey
+            RegistryKey oSoftware = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
+            RegistryKey o1 = oSoftware.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName() +"\\" + _strFormName);// Creating A SubKey
+            oSoftware.Close();
 
             int nWidth = (int)o1.GetValue("Width", -1);
             int nHeight = (int)o1.GetValue("Height", -1);
@@ -158,6 +159,7 @@ namespace Telvotia.Forms
             {
                 this.Height = nHeight;
             }
+            o1.Close();
 
             base.OnLoad(e);
         }
@@ -192,8 +194,9 @@ namespace Telvotia.Forms
         {
             try
             {
-                RegistryKey o1 = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
-                o1 = o1.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName() + "\\" + _strFormName);// Creating A SubKey
+                RegistryKey oSoftware = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
+                RegistryKey o1 = oSoftware.CreateSubKey("Telvotia\\" + TworApplication.getInstance().GetName() + "\\" + _strFormName);// Creating A SubKey
+                oSoftware.Close();
 
                 foreach (object key in _tworControls.Keys)
                 {
@@ -201,6 +204,7 @@ namespace Telvotia.Forms
                     TworControl setting = (TworControl)_tworControls[key];
                     setting.SetCurrentVal(val);
                 }
+                o1.Close();
                 _bDataInitialized = true;
             }
             catch (Exception fromGen)
@@ -217,20 +221,26 @@ namespace Telvotia.Forms
         {
             try
             {
-                RegistryKey o1 = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
-                o1 = o1.OpenSubKey("Telvotia\\" + TworApplication.getInstance().GetName() + "\\" + _strFormName, true);
+                RegistryKey oSoftware = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
+                RegistryKey o1 = oSoftware.OpenSubKey("Telvotia\\" + TworApplication.getInstance().GetName() + "\\" + _strFormName, true);
+                oSoftware.Close();
                 
-                o1.SetValue("Width", this.Width);
-                o1.SetValue("Height", this.Height);
-                o1.SetValue("Left", this.Left);
-                o1.SetValue("Top", this.Top);
+                // zminimalizowane lub zmaksymalizowane okno zapisuje swoje normalne położenie
+                Rectangle rOkno = (this.WindowState == FormWindowState.Normal ? this.Bounds : this.RestoreBounds);
+                o1.SetValue("Width", rOkno.Width);
+                o1.SetValue("Height", rOkno.Height);
+                o1.SetValue("Left", rOkno.Left);
+                o1.SetValue("Top", rOkno.Top);
 
                 TworControl setting;
                 foreach (object key in _tworControls.Keys)
                 {
                     setting = (TworControl)_tworControls[key];
-                    o1.SetValue(key.ToString(), setting.GetCurrentVal());
+                    // kontrolka bez wybranej wartości (null) nie jest zapisywana
+                    if (setting.GetCurrentVal() != null)
+                        o1.SetValue(key.ToString(), setting.GetCurrentVal());
                 }
+                o1.Close();
 
                 TworGrid gridSetting;
                 foreach (object key in _tworGrids.Keys)

@@ -37,16 +37,20 @@ namespace Telvotia.Grid
         {
             return "";
         }
+        /// <summary>
+        /// Value of the item in this column's cell of the grid's current row.
+        /// </summary>
         public virtual object GetCurrentVal()
         {
-            ControlItem current = (ControlItem)Items[this.Index];
+            ControlItem current = (ControlItem)this.DataGridView.CurrentRow.Cells[this.Index].Value;
             object Value = current.Value;
             return Value;
         }
 
         /// <summary>
-        /// Compares with Value.Equals, so an item with a null Value throws. The int 1 does not
-        /// match the string "1".
+        /// Puts the first item whose Value matches into this column's cell of the grid's current
+        /// row. Compares with Value.Equals, so an item with a null Value throws. The int 1 does
+        /// not match the string "1".
         /// </summary>
         public void SelectValue(object val)
         {
@@ -56,7 +60,10 @@ namespace Telvotia.Grid
                 object obj = Items[i];
                 ControlItem item = (ControlItem)obj;
                 if (item.Value.Equals(val))
+                {
                     found = true;
+                    this.DataGridView.CurrentRow.Cells[this.Index].Value = item;
+                }
             }
 
         }

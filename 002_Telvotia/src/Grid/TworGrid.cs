@@ -39,20 +39,26 @@ namespace Telvotia.Grid
             string strFinalQuery = _strQuery;
             try
             {
+                // wartości kontrolek idą do zapytania jako parametry @p0, @p1... w miejsce ich znaczników,
+                // więc znacznik stoi tam, gdzie wartość, a nie w apostrofach
+                SqlCommand cmd = new SqlCommand("", sqlConn);
                 foreach (object key in _tworControls.Keys)
                 {
                     TworControl control = (TworControl)_tworControls[key];
-                    strFinalQuery = strFinalQuery.Replace(key.ToString(), control.GetCurrentVal().ToString());
+                    string strParam = "@p" + cmd.Parameters.Count;
+                    strFinalQuery = strFinalQuery.Replace(key.ToString(), strParam);
+                    cmd.Parameters.AddWithValue(strParam, control.GetCurrentVal());
                 }
+                cmd.CommandText = strFinalQuery;
                 DataTable dt = new DataTable();
-                SqlDataAdapter da = new SqlDataAdapter(strFinalQuery, sqlConn);
+                SqlDataAdapter da = new SqlDataAdapter(cmd);
                 da.Fill(dt);
 
                 DataSource = dt;
             }
-            catch (Exception)
+            catch (Exception fromGen)
             {
-                TworLog.getInstance().LogError("BŁĄD przy odświeżaniu grida: " + strFinalQuery);
+                TworLog.getInstance().LogError("BŁĄD przy odświeżaniu grida: " + strFinalQuery + " " + fromGen.Message);
             }
         }
 
@@ -68,18 +74,21 @@ namespace Telvotia.Grid
 
         public void SaveColumnsWidth()
         {
-            RegistryKey o1 = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree);
-            o1 = o1.OpenSubKey(_keyName, true);
+            RegistryKey oSoftware = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree);
+            RegistryKey o1 = oSoftware.CreateSubKey(_keyName);
+            oSoftware.Close();
             foreach (DataGridViewColumn col in this.Columns)
             {
                 o1.SetValue ( col.Name.ToString().Replace(" ", "_"),col.Width);
             }
+            o1.Close();
         }
 
         public void LoadColumnsWidth()
         {
-            RegistryKey o1 = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
-            o1 = o1.CreateSubKey(_keyName);
+            RegistryKey oSoftware = Registry.CurrentUser.OpenSubKey("Software", RegistryKeyPermissionCheck.ReadWriteSubTree); // Opening The Requested Key
+            RegistryKey o1 = oSoftware.CreateSubKey(_keyName);
+            oSoftware.Close();
             foreach (DataGridViewColumn col in Columns)
             {
                 int nWidth = (int)o1.GetValue(col.Name.Replace(" ","_"),-1);
@@ -95,6 +104,7 @@ namespace Telvotia.Grid
                     }
                 }
             }
+            o1.Close();
             return;
         }
 
