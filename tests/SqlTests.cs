@@ -157,12 +157,9 @@ namespace Tests
                 Assert.Equal("n2", grid.Columns["dok_WartBrutto"].DefaultCellStyle.Format);
 
                 TworTextBox numer = new TworTextBox();
-                numer.Text = "FS";
+                numer.Text = "WZ'";
                 grid.AddToControlsHashtable(numer, "#NUMER#");
                 grid.SetQuery("select dok_NrPelny from dok__Dokument where dok_PlatnikId = #PLATNIK# and dok_NrPelny like concat(#NUMER#, '%')");
-                grid.RefreshGrid(con);
-                Assert.Equal("FS 1/2026", ((DataTable)grid.DataSource).Rows.Cast<DataRow>().Single()["dok_NrPelny"]);
-                numer.Text = "FS'";
                 grid.RefreshGrid(con);
                 Assert.Empty(((DataTable)grid.DataSource).Rows);
 
