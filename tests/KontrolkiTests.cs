@@ -112,7 +112,7 @@ namespace Tests
             TworApplication.getInstance().SetVersion("1.23");
             string strTytul = null, strWersja = null;
             using (Pomocnik.ZamknijGdyOtwarte(f => f is OProgramieForm, f => { strTytul = f.Text; strWersja = ((OProgramieForm)f).lblWersja.Text; f.Close(); }))
-                Utlis.ShowCredits();
+                Utils.ShowCredits();
             Assert.Equal("TestCredits - informacje", strTytul);
             Assert.Equal("1.23", strWersja);
         }

@@ -43,7 +43,7 @@ namespace BlokadaWZ
             bool iLic = Telvotia.DBUtils.Sql.SprawdzPoprawnoscPodmiotu(con, "", DateTime.Parse("2000-01-01"));
             if (!iLic)
             {
-                Utlis.ShowInfo("Brak licencji na rozwiązanie.\nSkontaktuj się z firmą TELVOTIA\nbiuro@telvotia.example");
+                Utils.ShowInfo("Brak licencji na rozwiązanie.\nSkontaktuj się z firmą TELVOTIA\nbiuro@telvotia.example");
                 return;
             }
 
@@ -51,7 +51,7 @@ namespace BlokadaWZ
             // Only personnel ids of 1 or less may go on; any higher id is refused.
             if (admin > 1)
             {
-                Utlis.ShowInfo("Brak dostępu.\nModuł może byc uruchamiany tylko przez administratora systemu.");
+                Utils.ShowInfo("Brak dostępu.\nModuł może byc uruchamiany tylko przez administratora systemu.");
                 return;
             }
             {

@@ -149,7 +149,7 @@ namespace Telvotia.Forms
             }
             else
             {
-                Utlis.ShowWarning("Błąd połączenia z bazą danych");
+                Utils.ShowWarning("Błąd połączenia z bazą danych");
                 _sqlConn = null;
                 lblPolaczenie.Text = "BRAK";
             }

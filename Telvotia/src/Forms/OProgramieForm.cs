@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace Telvotia.Forms
 {
     /// <summary>
-    /// okno informacji o programie, tytuł i wersję ustawia Utlis.ShowCredits
+    /// okno informacji o programie, tytuł i wersję ustawia Utils.ShowCredits
     /// </summary>
     public partial class OProgramieForm : Form
     {

@@ -263,22 +263,22 @@ namespace Telvotia.Forms
         {
             if ((e.Control && (e.KeyCode == Keys.F2)))
             {
-                Telvotia.Utlis.ShowInfo("Logowanie włączone - poziom INFORMACJE");
+                Telvotia.Utils.ShowInfo("Logowanie włączone - poziom INFORMACJE");
                 TworLog.getInstance().SetLogLevel(TworLog.LOG_INFO); 
             }
             if ((e.Control && (e.KeyCode == Keys.F3)))
             {
-                Telvotia.Utlis.ShowInfo("Logowanie włączone - poziom OSTRZEŻENIA");
+                Telvotia.Utils.ShowInfo("Logowanie włączone - poziom OSTRZEŻENIA");
                 TworLog.getInstance().SetLogLevel(TworLog.LOG_WARNING);
             }
             if ((e.Control && (e.KeyCode == Keys.F4)))
             {
-                Telvotia.Utlis.ShowInfo("Logowanie włączone - poziom tylko poważne BŁĘDY");
+                Telvotia.Utils.ShowInfo("Logowanie włączone - poziom tylko poważne BŁĘDY");
                 TworLog.getInstance().SetLogLevel(TworLog.LOG_ERROR);
             }
             if (e.KeyCode == Keys.F1)
             {
-                Utlis.ShowCredits();
+                Utils.ShowCredits();
             }
         }
 

@@ -5,7 +5,7 @@ using System.Reflection;
 
 namespace Telvotia
 {
-    public class Utlis
+    public class Utils
     {
         public static void ShowWarning(string str)
         {
