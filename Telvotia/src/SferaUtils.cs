@@ -13,9 +13,7 @@ namespace Telvotia
                 g.Produkt = InsERT.ProduktEnum.gtaProduktSubiekt;
                 g.Konfiguracja = xmlPath;
                 g.Wczytaj(xmlPath);
-                InsERT.Subiekt s = (InsERT.Subiekt)g.Uruchom(0, 0);
-                
-                return s;
+                return (InsERT.Subiekt)g.Uruchom(0, 0);
             }
             catch(Exception fromGen)
             {

@@ -86,7 +86,7 @@ namespace Telvotia
                 {
                     return true;
                 }
-                string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
+                string strDir = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
                 strDir = strDir.Replace("file:\\","").Replace("file:", "");
                 m_writer = new StreamWriter(strDir + "\\" + strFileName);
                 // każdy wpis trafia od razu do pliku, więc nie ginie, gdy proces kończy się bez CloseLog
@@ -166,9 +166,8 @@ namespace Telvotia
                     m_writer.Close();
                 }
             }
-            catch (Exception e1)
+            catch (Exception)
             {
-                string s = e1.Message;
             }
         }
     }

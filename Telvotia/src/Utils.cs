@@ -36,7 +36,7 @@ namespace Telvotia
         {
             // CodeBase is a URI, so after GetDirectoryName the "file:\" prefix (Windows) or the
             // "file:" prefix (Mono) is stripped to leave a plain folder path.
-            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
+            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             strPath += @"\";
             strPath += fileName;
@@ -48,7 +48,7 @@ namespace Telvotia
         
         public static string getCurrentDir()
         {
-            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
+            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             return strPath;
         }
@@ -59,7 +59,7 @@ namespace Telvotia
         /// </summary>
         public static StreamWriter StartLog(string fileName)
         {
-            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase.ToString());
+            string strPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
             strPath = strPath.Replace(@"file:\", "").Replace("file:", "");
             strPath += @"\";
             strPath += fileName;

@@ -85,8 +85,7 @@ namespace Telvotia.Controls
             bool bFound = false;
             for (int i = 0; !bFound && i < Items.Count; i++)
             {
-                object obj = Items[i];
-                ControlItem item = (ControlItem)obj;
+                ControlItem item = (ControlItem)Items[i];
                 if (item.Value.Equals(val))
                 {
                     bFound = true;

@@ -63,8 +63,7 @@ namespace Telvotia.Controls
             bool bResult = false;
             for (int i = 0; !bResult && i < Items.Count; ++i)
             {
-                object item = (object)Items[i];
-                ControlItem curItem = (ControlItem)item;
+                ControlItem curItem = (ControlItem)Items[i];
                 if (curItem.Value.Equals(val))
                 {
                     bResult = true;

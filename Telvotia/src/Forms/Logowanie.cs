@@ -183,7 +183,7 @@ namespace Telvotia.Forms
                 txtUzytkownik.Text = strUser;
                 txtHaslo.Text = strPass;
 
-                chAutentykacjaWindows.Checked = (iAuthType == 1 ? true : false);
+                chAutentykacjaWindows.Checked = (iAuthType == 1);
             }
 
             // If the automatic attempt fails, the dialog just shows with the saved values filled

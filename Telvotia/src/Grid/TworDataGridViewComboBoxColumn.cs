@@ -43,8 +43,7 @@ namespace Telvotia.Grid
         public virtual object GetCurrentVal()
         {
             ControlItem current = (ControlItem)this.DataGridView.CurrentRow.Cells[this.Index].Value;
-            object Value = current.Value;
-            return Value;
+            return current.Value;
         }
 
         /// <summary>
@@ -57,8 +56,7 @@ namespace Telvotia.Grid
             bool found = false;
             for (int i = 0; !found && i < Items.Count; i++)
             {
-                object obj = Items[i];
-                ControlItem item = (ControlItem)obj;
+                ControlItem item = (ControlItem)Items[i];
                 if (item.Value.Equals(val))
                 {
                     found = true;

@@ -79,7 +79,7 @@ namespace Telvotia.Grid
             oSoftware.Close();
             foreach (DataGridViewColumn col in this.Columns)
             {
-                o1.SetValue ( col.Name.ToString().Replace(" ", "_"),col.Width);
+                o1.SetValue ( col.Name.Replace(" ", "_"),col.Width);
             }
             o1.Close();
         }
@@ -105,7 +105,6 @@ namespace Telvotia.Grid
                 }
             }
             o1.Close();
-            return;
         }
 
         /// <summary>
