@@ -55,11 +55,11 @@ namespace Telvotia.Controls
                 foreach (DataRow row in table.Rows)
                 {
                     string strDisplayValue = row[strDisplayColumn].ToString();
-                    object strIdValue = row[strIdColumn];
+                    object objIdValue = row[strIdColumn];
 
                     ControlItem newItem = new ControlItem();
                     newItem.Caption = strDisplayValue;
-                    newItem.Value = strIdValue;
+                    newItem.Value = objIdValue;
                     AddItem(newItem);
                 }
                 if (Items.Count > 0)

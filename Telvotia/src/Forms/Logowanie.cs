@@ -51,10 +51,10 @@ namespace Telvotia.Forms
                 // ignored when form is null.
                 if (args != null && args.Length > 0)
                 {
-                    String red = args[0];
-                    if (red == "E")
+                    String strTryb = args[0];
+                    if (strTryb == "E")
                         _type = SHOW_EMPTY_DIALOG;
-                    if (red == "F")
+                    if (strTryb == "F")
                         _type = SHOW_FILLED_DIALOG;
                 }
             }

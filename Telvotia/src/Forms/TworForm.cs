@@ -126,7 +126,7 @@ namespace Telvotia.Forms
         }
 
          /// <summary>
-        /// zapisywanie parametrów okna przeniesione normalnie do OnVlosing ale jesli były ładowane tam jakieś nowe dane to i tak nie powinny być tu zapisywane
+        /// zapisywanie parametrów okna przeniesione normalnie do OnFormClosing ale jesli były ładowane tam jakieś nowe dane to i tak nie powinny być tu zapisywane
         /// </summary>
         protected virtual void SaveData()
         {
